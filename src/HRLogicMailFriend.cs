@@ -36,6 +36,7 @@ public class HRLogicMailFriend : GTLogic
     private void RegisterMessage()
     {
         NotificationCenter.DefaultCenter().AddObserver(this, "ProcessMailUpdateNum");
+        NotificationCenter.DefaultCenter().AddObserver(this, "ProcessGetMailInitDataBack");
     }
     /// <summary>
     /// 邮件数量提示

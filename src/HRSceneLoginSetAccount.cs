@@ -73,6 +73,7 @@ public class HRSceneLoginSetAccount : GTScene {
 	protected override void OnInitSceneData(){
 		base.OnInitSceneData();
 		if(mUI != null){InitData(mUI);}
+		foreach(BoxCollider box in mUI.GetComponentsInChildren<BoxCollider>(true)){UIEventListener.Get(box.gameObject).onClick = ClickUIButton;}
 	}
 	
 	/// <summary>

@@ -1,0 +1,5 @@
+/// <summary>
+/// 主城界面
+/// </summary>
+public class HRSceneHome : GTScene {
+}

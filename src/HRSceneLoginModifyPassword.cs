@@ -1,0 +1,5 @@
+/// <summary>
+/// 修改密码界面
+/// </summary>
+public class HRSceneLoginModifyPassword : GTScene {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// 奖励界面
+/// </summary>
+public class HRSceneReward : GTScene {
+}

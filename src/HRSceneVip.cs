@@ -1,0 +1,5 @@
+/// <summary>
+/// VIP商城界面
+/// </summary>
+public class HRSceneVip : GTScene {
+}

@@ -1,0 +1,7 @@
+namespace PublicClass {
+	/// <summary>
+	/// 每日任务
+	/// </summary>
+	public class DailyTasks {
+	}
+}

@@ -1,0 +1,8 @@
+namespace PublicClass {
+	/// <summary>
+	/// 主界面角标
+	/// </summary>
+	public enum MAINUISUPERSCRIPT {
+		MAIL
+	}
+}

@@ -1,0 +1,9 @@
+namespace PublicClass {
+	/// <summary>
+	/// 角色性别
+	/// </summary>
+	public enum ROLESEXTYPE {
+		Girl = 0,
+		Boy = 1
+	}
+}

@@ -1,0 +1,26 @@
+/// <summary>
+/// 服务器消息类型
+/// </summary>
+public enum SERVERMESSAGE {
+	G_PUSH_POLL,							// 取推送消息
+	G_ACCOUNT_LOGIN,
+	G_SERVER_LIST,
+	G_Mail_INIT,
+	G_MAIL_DELETE,
+	G_MAIL_ISREAD,
+	G_Mail_EXTRACT_THE_ITEMS,
+	G_MAIL_UPDATE,							// 推送：新邮件
+	G_MAIL_UPDATE_NUM,
+	G_TROOPS_INIT,
+	G_TROOPS_CREATE,
+	G_TROOPS_ADD,
+	G_TROOPS_KICKOUT,
+	G_TROOPS_DISMISS,
+	G_TROOPS_GOAWAY,
+	G_TROOPS_CREATE_UPDATE,					// 推送：有队伍创建
+	G_TROOPS_ADD_UPDATE,					// 推送：有人加入队伍
+	G_TROOPS_OUT_UPDATE,					// 推送：有人离开队伍
+	G_TROOPS_DIS_UPDATE,					// 推送：队伍解散
+	G_TROOPS_KICK_UPDATE,					// 推送：被踢出队伍
+	G_COMBAT_PEOPLE_BEGIN
+}
