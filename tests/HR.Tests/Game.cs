@@ -57,11 +57,12 @@ public static class Game
 
 	public static T Scene<T>() where T : GTScene { return (T)GTSceneManager.GetInstance().GetGTSceneByType(typeof(T)); }
 
-	/// <summary>The last active object under the open scenes whose path ends with the path.</summary>
+	/// <summary>The last object, active ones first, under the open scenes whose path ends with the path.</summary>
 	public static GameObject Find(string path)
 	{
-		Transform found = GTSceneManager.GetInstance().GetOpenScenes().SelectMany(s => s.GetComponentsInChildren<Transform>())
-			.LastOrDefault(t => FullPath(t).EndsWith("/" + path));
+		var all = GTSceneManager.GetInstance().GetOpenScenes().SelectMany(s => s.GetComponentsInChildren<Transform>(true))
+			.Where(t => FullPath(t).EndsWith("/" + path)).ToList();
+		Transform found = all.LastOrDefault(t => t.gameObject.activeInHierarchy) ?? all.LastOrDefault();
 		Assert.True(found != null, "no object " + path);
 		return found.gameObject;
 	}
