@@ -82,6 +82,15 @@ public static class Game
 		return HRSceneManager.GetInstance().GetComponentsInChildren<UILabel>().Where(l => l.name == "WarmingText").Select(l => l.text).ToArray();
 	}
 
+	/// <summary>Observes the callback name "ReturnTest" and keeps what it got.</summary>
+	public class Receiver
+	{
+		public ResultData Got;
+		public int Count;
+		public Receiver() { NotificationCenter.DefaultCenter().AddObserver(this, "ReturnTest"); }
+		private void ReturnTest(Notification ev) { Got = (ResultData)ev.data; Count++; }
+	}
+
 	/// <summary>Logs a role in through the login logic.</summary>
 	public static void Login(string account)
 	{

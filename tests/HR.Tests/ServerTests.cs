@@ -2,17 +2,10 @@ using Xunit;
 
 public class ServerTests
 {
-	private class Receiver
-	{
-		public ResultData Got;
-		private void ReturnServerTest(Notification ev) { Got = (ResultData)ev.data; }
-	}
-
 	private static ResultData Send(SERVERMESSAGE key)
 	{
-		Receiver receiver = new Receiver();
-		NotificationCenter.DefaultCenter().AddObserver(receiver, "ReturnServerTest");
-		NotificationCenter.DefaultCenter().PostNotification(receiver, "SendPhpMessage", new MessageData(key, "ReturnServerTest", "{}", false));
+		Game.Receiver receiver = new Game.Receiver();
+		NotificationCenter.DefaultCenter().PostNotification(receiver, "SendPhpMessage", new MessageData(key, "ReturnTest", "{}", false));
 		Game.Settle();
 		NotificationCenter.DefaultCenter().RemoveObserver(receiver);
 		return receiver.Got;
