@@ -194,7 +194,8 @@ public class GameServer
 	private JObject TeamOf(long role, int dup) { return Teams(dup).FirstOrDefault(t => Members(t).Contains(role)); }
 	private JObject Duplicate(int dup) { return ((JArray)mData["Duplicates"]).Children<JObject>().FirstOrDefault(d => (int)d["Id"] == dup); }
 
-	/// <summary>What a role sees of a dungeon: its counts, its guild's teams, its own team's members.</summary>
+	/// <summary>What a role sees of a dungeon: its counts, its guild's teams, its own team's members
+	/// (RoleCreatID: the team's creator, its leader).</summary>
 	private JObject TroopsState(long role, int dup)
 	{
 		JObject acc = Account(role);
@@ -215,7 +216,7 @@ public class GameServer
 			{
 				JObject m = Account(ids[i]);
 				members.Add(new JObject { { "Rankid", own["Rankid"] }, { "RankName", m["RoleName"] }, { "RankDuplicaName", dupName }, { "RankNum", ids.Count },
-					{ "Isleader", i == 0 ? 1 : 0 }, { "RoleCreatID", ids[i] }, { "RoleID", ids[i] }, { "RoleLevel", m["Level"] }, { "Sex", m["Sex"] }, { "CombatNum", m["CombatNum"] } });
+					{ "Isleader", i == 0 ? 1 : 0 }, { "RoleCreatID", ids[0] }, { "RoleID", ids[i] }, { "RoleLevel", m["Level"] }, { "Sex", m["Sex"] }, { "CombatNum", m["CombatNum"] } });
 			}
 		}
 		return new JObject { { "HelpNum", acc["HelpNum"] }, { "DuplicateNum", acc["DuplicateNum"] }, { "RankId", own == null ? 0 : (int)own["Rankid"] },
