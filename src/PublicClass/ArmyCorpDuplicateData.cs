@@ -9,8 +9,8 @@ namespace PublicClass {
 		public int RankNum;								// 队伍人数
 		public int AllRankNum;							// 副本配置的队伍人数上限
 		public int Isleader;							// 1队长
-		public long RoleCreatID;						// 队员角色ID
-		public long RoleID;
+		public long RoleCreatID;						// 队伍创建者（队长）的角色ID
+		public long RoleID;								// 队员角色ID
 		public int RoleLevel;
 		public int Sex;
 		public int CombatNum;							// 战力
