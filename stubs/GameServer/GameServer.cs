@@ -138,7 +138,10 @@ public class GameServer
 	{
 		JObject acc = ((JArray)mData["Accounts"]).Children<JObject>()
 			.FirstOrDefault(a => (string)a["Account"] == (string)req["a"] && (string)a["Password"] == (string)req["b"]);
-		return acc == null ? Fail("wrong account or password") : Ok(acc);
+		if (acc == null) { return Fail("wrong account or password"); }
+		JObject reply = (JObject)acc.DeepClone();
+		reply.Remove("Password");
+		return Ok(reply);
 	}
 
 	// ---------------- mail ----------------

@@ -182,7 +182,14 @@ namespace UnityEngine
 		/// <summary>Runs the routine up to its first yield at once, then once a frame.</summary>
 		public void StartCoroutine(IEnumerator routine)
 		{
-			if (routine.MoveNext()) { mCoroutines.Add(routine); }
+			if (Step(routine)) { mCoroutines.Add(routine); }
+		}
+
+		/// <summary>Runs the routine to its next yield; an exception is logged and ends it.</summary>
+		private static bool Step(IEnumerator routine)
+		{
+			try { return routine.MoveNext(); }
+			catch (Exception e) { Debug.LogError(e); return false; }
 		}
 		public void StopAllCoroutines() { mCoroutines.Clear(); }
 
@@ -192,7 +199,7 @@ namespace UnityEngine
 			{
 				WWW www = routine.Current as WWW;
 				if (!mCoroutines.Contains(routine) || www != null && !www.isDone) { continue; }
-				if (!routine.MoveNext()) { mCoroutines.Remove(routine); }
+				if (!Step(routine)) { mCoroutines.Remove(routine); }
 			}
 		}
 	}
