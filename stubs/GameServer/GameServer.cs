@@ -95,7 +95,11 @@ public class GameServer
 			JObject reply;
 			if (!mHandlers.TryGetValue(key, out handler)) { reply = Fail("unknown message " + key); }
 			else if (key != "G_ACCOUNT_LOGIN" && key != "G_SERVER_LIST" && Account(role) == null) { reply = Fail("not logged in"); }
-			else { reply = handler(role, string.IsNullOrEmpty(json) ? new JObject() : JObject.Parse(json)); }
+			else
+			{
+				try { reply = handler(role, string.IsNullOrEmpty(json) ? new JObject() : JObject.Parse(json)); }
+				catch (Exception e) { reply = Fail(e.Message); }
+			}
 			JArray push;
 			if (mPushes.TryGetValue(role, out push)) { reply["Push"] = push; mPushes.Remove(role); }
 			return reply;

@@ -63,7 +63,9 @@ public class LoginTests
 	{
 		Game.Start();
 		TypeAndLogin("liubei", "wrong");
+		Assert.True(Waiting());
 		Game.Settle();
+		Assert.Contains("0 G_ACCOUNT_LOGIN", Game.Server.Received);
 		Assert.False(Waiting());
 		Assert.NotNull(Game.Scene<HRSceneLoginSetAccount>());
 		Assert.Null(Game.Scene<HRSceneLoginMain>());
