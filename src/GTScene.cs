@@ -8,8 +8,6 @@ using UnityEngine;
 public class GTScene : MonoBehaviour {
 	public bool DebugLogSwitch = false;
 	public GameObject mUI = null;
-	public GTScene mParentScene = null;
-	public PANELTYPE mPanelType = PANELTYPE.PanelScene;
 	private string mScenePath = null;
 	private bool mMsgOverFlag = false;
 	private bool mLoadOverFlag = false;

@@ -27,8 +27,6 @@ public class GTSceneManager {
 			}
 		}
 		GTScene ret = (GTScene)new GameObject(type.Name).AddComponent(type);
-		ret.mParentScene = parent;
-		ret.mPanelType = panelType;
 		mListScene.Add(ret);
 		return ret;
 	}
