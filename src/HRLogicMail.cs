@@ -18,10 +18,10 @@
 		private int mMailMenuType = 0;								// 当前邮件菜单类型   全部    系统   战斗玩家公会
 		public  bool  mBoolIsTheSameMenuType = false;			    // 是否同一个菜单类型
 		private string mReturnMailInitDataFunction = null;
+		private int mLastMailAmount = 0;							// 请求的已有邮件数量，为0时重新获取列表
 		
 		/// <summary>
-		/// Only replaced as a whole by ProcessGetMailInitDataBack; callers get copies from
-		/// GetListMailData.
+		/// Filled by ProcessGetMailInitDataBack; callers get copies from GetListMailData.
 		/// </summary>
 		private List<PublicClass.LogicMailData> mListMailData = new List<PublicClass.LogicMailData>();
 		
@@ -93,10 +93,10 @@
             //============================显示邮件提示图标==============================
         if (mListMailData[i].IsRead == 1)
         {
-            // Each mail overwrites mMailSignType, so after the loop it reflects only the last
-            // mail's IsRead (1 gives -1, anything else gives 0). An empty list leaves it unchanged
-            // and posts nothing.
-            mMailSignType = -1;
+            // A read mail does not undo the 0 of an earlier unread mail, so after the loop the
+            // sign is 0 if any mail is unread, else -1. An empty list leaves it unchanged and
+            // posts nothing.
+            if (i == 0) { mMailSignType = -1; }
             PublicClass.MAINUISUPERSCRIPT mailPost = PublicClass.MAINUISUPERSCRIPT.MAIL;
             //发送通知
             NotificationCenter.DefaultCenter().PostNotification(this, "ReturnAutoMainuiSuperscript", mailPost);
@@ -147,6 +147,7 @@
 			// Only one callback name is kept, so a second request before the reply sends both
 			// replies to the later callback.
 			mReturnMailInitDataFunction = returnFunction;
+			mLastMailAmount = lastMailAmount;
 			
 			// mBoolIsTheSameMenuType must be set before mMailMenuType is overwritten, because it
 			// compares the new type with the previous one.
@@ -183,9 +184,9 @@
                 Dictionary<int, Dictionary<string, string>> jsonDic = new Dictionary<int, Dictionary<string, string>>();
                 PublicFunction.DecodeJson(resultData.JsonData, out jsonDic);
 
-                // The list is always replaced, not appended, even when the same menu type is
-                // requested again; mAddMailAmount counts only the mails kept from this reply.
-                mListMailData.Clear();//清空邮件列表数据
+                // The list is replaced only by a request with offset 0; a later page or chained
+                // category is appended. mAddMailAmount counts only the mails kept from this reply.
+                if (mLastMailAmount == 0) { mListMailData.Clear(); }//清空邮件列表数据
                 mAddMailAmount = 0;
 
                 foreach (Dictionary<string, string> dic in jsonDic.Values) {
@@ -337,7 +338,9 @@
 	
 	//邮件批注  mailId为邮件的id
 	//将已读取的邮件回执
+	private string mProcessMailAnnotation = null;
 	public void SendMailAnnotation(string returnFunction,int mailId){
+		mProcessMailAnnotation = returnFunction;
 		Dictionary<string,string> dictionary = new Dictionary<string, string>();
 		dictionary.Add("a", mailId.ToString());
 		string jsonData = PublicFunction.TransToJson(dictionary);
@@ -345,9 +348,7 @@
 	}
 	private void ProcessMailAnnotation(Notification ev){
 		ResultData resultData = (ResultData)(ev.data);
-		// Read-receipt replies go to the callback from the last SendGetMailInitData; the
-		// returnFunction passed in here is not stored.
-		NotificationCenter.DefaultCenter().PostNotification(this,mReturnMailInitDataFunction,resultData);
+		NotificationCenter.DefaultCenter().PostNotification(this,mProcessMailAnnotation,resultData);
 	}
 
 	private string mProcessMailReceive = null;
@@ -411,7 +412,7 @@
 				ResultData resultData = (ResultData)(ev.data);
 
 				// The last step always reports to mReturnGetMaildata, whether it succeeded or
-				// failed. mListMailData then holds only the category 13 mails.
+				// failed. mListMailData then holds the mails of all three categories.
 				resultData.KeyMsg = SERVERMESSAGE.G_Mail_INIT.ToString();
 				NotificationCenter.DefaultCenter().PostNotification(this,mReturnGetMaildata,resultData);
 		}

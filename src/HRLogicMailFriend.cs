@@ -36,7 +36,7 @@ public class HRLogicMailFriend : GTLogic
     private void RegisterMessage()
     {
         NotificationCenter.DefaultCenter().AddObserver(this, "ProcessMailUpdateNum");
-        NotificationCenter.DefaultCenter().AddObserver(this, "ProcessGetMailInitDataBack");
+        NotificationCenter.DefaultCenter().AddObserver(this, "ProcessGetMailFriendInitDataBack");
     }
     /// <summary>
     /// 邮件数量提示
@@ -119,19 +119,19 @@ public class HRLogicMailFriend : GTLogic
         mMailMenuType = menuType;
 
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        // The request always sends category 12 with offset 0, whatever menuType and lastMailAmount
-        // are passed; menuType only affects mBoolIsTheSameMenuType.
+        // The request always sends category 12, whatever menuType is passed; menuType only affects
+        // mBoolIsTheSameMenuType. lastMailAmount is the offset of the page.
         dictionary.Add("a", 12.ToString());
-        dictionary.Add("b", 0.ToString());
+        dictionary.Add("b", lastMailAmount.ToString());
         string jsonData = PublicFunction.TransToJson(dictionary);
-        NotificationCenter.DefaultCenter().PostNotification(this, "SendPhpMessage", new MessageData(SERVERMESSAGE.G_Mail_INIT, "ProcessGetMailInitDataBack", jsonData, false));
+        NotificationCenter.DefaultCenter().PostNotification(this, "SendPhpMessage", new MessageData(SERVERMESSAGE.G_Mail_INIT, "ProcessGetMailFriendInitDataBack", jsonData, false));
     }
     public int MailMenuType
     {
         get;
         set;
     }
-    private void ProcessGetMailInitDataBack(Notification ev)
+    private void ProcessGetMailFriendInitDataBack(Notification ev)
     {
         if (DebugLogSwitch) { Debug.Log("MailFriend: "+ev.data); }
         ResultData resultData = (ResultData)(ev.data);

@@ -137,6 +137,7 @@ public class HRSceneLookGift : GTScene{
 					pui.currentType = PUIImageButton.BTNTYPE.Downed;
 				}
 			}
+			StopAllCoroutines();
 			StartCoroutine (CreateItems (mListStar5));
 		}else if(button.name.Equals("BtnStar4")){
 			foreach(PUIImageButton pui in mUI.GetComponentsInChildren<PUIImageButton> (true)){
@@ -146,6 +147,7 @@ public class HRSceneLookGift : GTScene{
 					pui.currentType = PUIImageButton.BTNTYPE.Downed;
 				}
 			}
+			StopAllCoroutines();
 			StartCoroutine (CreateItems (mListStar4));
 		}else if(button.name.Equals("BtnStar3")){
 			foreach(PUIImageButton pui in mUI.GetComponentsInChildren<PUIImageButton> (true)){
@@ -155,6 +157,7 @@ public class HRSceneLookGift : GTScene{
 					pui.currentType = PUIImageButton.BTNTYPE.Downed;
 				}
 			}
+			StopAllCoroutines();
 			StartCoroutine (CreateItems (mListStar3));
 		}else if(button.name.Equals("BtnStar1")){
 			foreach(PUIImageButton pui in mUI.GetComponentsInChildren<PUIImageButton> (true)){
@@ -164,6 +167,7 @@ public class HRSceneLookGift : GTScene{
 					pui.currentType = PUIImageButton.BTNTYPE.Downed;
 				}
 			}
+			StopAllCoroutines();
 			StartCoroutine (CreateItems (mListStar1));
 		}else if(button.name.Equals("BtnStar2")){
 			// An empty two-star list shows a warning and leaves both the tabs and the grid as they
@@ -178,6 +182,7 @@ public class HRSceneLookGift : GTScene{
 						pui.currentType = PUIImageButton.BTNTYPE.Downed;
 					}
 				}
+				StopAllCoroutines();
 				StartCoroutine (CreateItems (mListStar2));
 			}
 			
@@ -199,7 +204,7 @@ public class HRSceneLookGift : GTScene{
 	
 	/// <summary>
 	/// Fills the grid from list, reusing the Items children and only cloning the template when
-	/// there are too few. Each tab click starts a new run without stopping an earlier one.
+	/// there are too few. Each tab click stops an earlier run before it starts a new one.
 	/// </summary>
 	protected IEnumerator CreateItems(List<PublicClass.IndianaDataTen> list){
 		// Scrolls back to the top so a shorter list is not left scrolled out of view.

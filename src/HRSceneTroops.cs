@@ -34,8 +34,8 @@ public class HRSceneTroops : GTScene
     protected UILabel mLabelBtnTextGet = null;
     List<ArmyCorpDuplicateData> mRankList = null;
     /// <summary>
-    /// Auto-start toggle. While true, every redraw of a member row for a full team sends a combat
-    /// start request, so one refresh can send it again.
+    /// Auto-start toggle. While true, the first member row drawn for a full team sends a combat
+    /// start request and turns the toggle off, so the request is sent once.
     /// </summary>
     protected bool mChckBol = false;
     // Use this for initialization
@@ -479,10 +479,11 @@ public class HRSceneTroops : GTScene
         }
         ArmyCorpDuplicateData pData = HRXmlVip.GetInstance().GetArmyCorpDuplicatedataForid(mDulipID);
         // Auto-start fires from inside row rendering when the row's RankNum equals the configured
-        // maximum. Each time the row is redrawn or scrolled back into view, the request is sent
-        // again.
+        // maximum, once: the toggle and its check mark are turned off with the request.
         if (mRankList[index].RankNum == pData.AllRankNum && mChckBol)
         {
+            mChckBol = false;
+            mSpriteCheck.enabled = false;
             HRLogicCombat.GetInstance().SendCombatPeopleBegin(mDulipID, mRankList[index].Rankid, COMBATTYPE.PVEPeople, string.Empty);
         }
         mLabelRank.text = mRankList[index].RankName;

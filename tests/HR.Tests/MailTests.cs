@@ -30,7 +30,7 @@ public class MailTests
 		Assert.Equal("24001_5", list[0].IcoList);
 		Assert.Equal(1002, list[2].PlayerOrCombatOrUnionId);
 		Assert.EndsWith("小时前", list[3].Date);
-		Assert.Equal(-1, HRLogicMail.GetInstance().MailSignType);
+		Assert.Equal(0, HRLogicMail.GetInstance().MailSignType);
 	}
 
 	[Fact]
@@ -42,6 +42,7 @@ public class MailTests
 		Assert.Equal(0, receiver.Got.Result);
 		Assert.Equal("G_Mail_INIT", receiver.Got.KeyMsg);
 		Assert.Equal(3, MailRequests());
+		Assert.Equal(new[] { 1, 2 }, HRLogicMail.GetInstance().GetListMailData().Select(m => m.MailId));
 
 		HRLogicRole.GetInstance().SetMainRoleData(new MainRoleData());
 		HRLogicMail.GetInstance().SendGetMailData("ReturnTest");
@@ -55,10 +56,12 @@ public class MailTests
 	public void ReadTakeAttachmentsOnceAndDelete()
 	{
 		Game.Receiver receiver = LoginAndListen();
-		HRLogicMail.GetInstance().SendGetMailInitData("ReturnTest", 11, 0);
+		HRLogicMail.GetInstance().SendGetMailInitData("ReturnOther", 11, 0);
 		Game.Settle();
+		int count = receiver.Count;
 		HRLogicMail.GetInstance().SendMailAnnotation("ReturnTest", 1);
 		Game.Settle();
+		Assert.Equal(count + 1, receiver.Count);
 		Assert.Equal(0, receiver.Got.Result);
 		HRLogicMail.GetInstance().SendMailReceive("ReturnTest", 1);
 		Game.Settle();
@@ -75,6 +78,7 @@ public class MailTests
 		LogicMailData mail = HRLogicMail.GetInstance().GetListMailData().Single();
 		Assert.Equal(1, mail.IsRead);
 		Assert.Equal("", mail.IcoList);
+		Assert.Equal(-1, HRLogicMail.GetInstance().MailSignType);
 	}
 
 	[Fact]
@@ -87,20 +91,23 @@ public class MailTests
 	}
 
 	[Fact]
-	public void FriendMailAppendsOnSameMenuTypeClearsOnAnotherAndFilters()
+	public void FriendMailPagesOnSameMenuTypeClearsOnAnotherAndFilters()
 	{
 		Game.Receiver receiver = LoginAndListen();
 		HRLogicMailFriend friend = HRLogicMailFriend.GetInstance();
 		List<LogicMailData> list() => (List<LogicMailData>)typeof(HRLogicMailFriend)
 			.GetField("mListMailData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(friend);
+		HRLogicMail.GetInstance().SendGetMailInitData("ReturnOther", 11, 0);
+		Game.Settle();
 		friend.MailMenuType = 0;
 		friend.SendGetMailInitData("ReturnTest", 5, 0);
 		Game.Settle();
-		friend.SendGetMailInitData("ReturnTest", 5, 0);
+		friend.SendGetMailInitData("ReturnTest", 5, friend.GetAddMailAmount());
 		Game.Settle();
 		Assert.Equal(0, receiver.Got.Result);
-		Assert.Equal(1, friend.GetAddMailAmount());
-		Assert.Equal(new long[] { 1001, 1001 }, list().Select(m => m.MyRoleId));
+		Assert.Equal(0, friend.GetAddMailAmount());
+		Assert.Equal(new long[] { 1001 }, list().Select(m => m.MyRoleId));
+		Assert.Equal(new[] { 1, 2 }, HRLogicMail.GetInstance().GetListMailData().Select(m => m.MailId));
 		friend.SendGetMailInitData("ReturnTest", 6, 0);
 		Game.Settle();
 		Assert.Equal(4, list().Single().MailId);

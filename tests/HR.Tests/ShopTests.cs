@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using PublicClass;
 using Xunit;
 using ZalveFen;
 
@@ -27,6 +29,15 @@ public class ShopTests
 		Assert.Equal(8, Cells().Length);
 		Game.Click("BtnStar1");
 		Assert.Equal(5, Shown().Length);
+		List<IndianaDataTen> star1 = HRLogicMysteryShop.GetInstance().GetGiftLoolListStar1();
+		star1.AddRange(Enumerable.Repeat(star1[0], 30));
+		try
+		{
+			UICamera.Click(Game.Find("BtnStar1"));
+			Game.Click("BtnStar3");
+			Assert.Equal(new[] { "经验书", "金币袋" }, Shown());
+		}
+		finally { star1.RemoveRange(5, 30); }
 		Game.Click("BtnClose");
 		Assert.NotNull(Game.Scene<HRScenUnchartenTreaure>());
 		Assert.Null(Game.Scene<HRSceneLookGift>());
