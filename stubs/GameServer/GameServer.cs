@@ -268,7 +268,7 @@ public class GameServer
 	private JObject TroopsKickout(long role, JObject req)
 	{
 		int dup = Dup(req);
-		long target = (long)Int(req, "d");
+		long target = Int(req, "d");
 		JObject team = TeamOf(role, dup);
 		if (team == null || (int)team["Rankid"] != Int(req, "c") || Members(team)[0] != role || target == role || !Members(team).Contains(target))
 		{

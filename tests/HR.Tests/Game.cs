@@ -16,7 +16,7 @@ public static class Game
 	{
 		if (Server == null) { new GameObject("Main").AddComponent<HRGameStart>(); }
 		else { Server.Stop(); }
-		Server = new GameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data.json"));
+		Server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data.json"));
 		Server.Start(0);
 		Frames(1);
 		HRServerManager.GetInstance().mServerUrl = Server.Url;
@@ -51,8 +51,7 @@ public static class Game
 
 	public static T Show<T>() where T : GTScene
 	{
-		T scene = (T)GTSceneManager.GetInstance().ShowScene(typeof(T), PANELTYPE.PanelBox);
-		return scene;
+		return (T)GTSceneManager.GetInstance().ShowScene(typeof(T), PANELTYPE.PanelBox);
 	}
 
 	public static T Scene<T>() where T : GTScene { return (T)GTSceneManager.GetInstance().GetGTSceneByType(typeof(T)); }
