@@ -4,7 +4,7 @@ using ZalveFen;
 using PublicClass;
 /// <summary>
 /// 军团副本通关奖励预览框
-/// mList和mListBool（副本ID）在ShowScene之后设置，OnInitSceneData时读取
+/// mList和mListBool（副本ID）在ShowScene之后设置，mList在OnInitSceneData时读取
 /// </summary>
 public class HRSceneArmyGift : GTScene {
 	public List<PublicRewardData> mList = new List<PublicRewardData>();
