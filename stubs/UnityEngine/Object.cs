@@ -59,7 +59,6 @@ namespace UnityEngine
 		private bool mActive = true;
 		internal bool mAsset;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
